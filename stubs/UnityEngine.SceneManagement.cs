@@ -1,0 +1,17 @@
+// Stand-in for Unity's scene loading, and the Analytics namespace a script imports.
+namespace UnityEngine.SceneManagement
+{
+    public record struct Scene(int buildIndex);
+
+    // Prints each load; scenes are not written, so the one built stays.
+    public static class SceneManager
+    {
+        public static void LoadScene(int sceneBuildIndex) => Engine.Print("load scene " + sceneBuildIndex);
+
+        public static Scene GetActiveScene() => new Scene();
+    }
+}
+
+namespace UnityEngine.Analytics
+{
+}
