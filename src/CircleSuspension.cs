@@ -19,8 +19,7 @@ public class CircleSuspension : MonoBehaviour
         var candy = collider.GetComponent<Candy>();
         var body = GetComponent<Rigidbody2D>();
 
-        var chainHolder = new GameObject(gameObject.name + "Rope");
-        chainHolder.tag = "ChainHolder";
+        var chainHolder = new GameObject(gameObject.name + "Rope") { tag = "ChainHolder" };
         var link = new GameObject(gameObject.name + "Link");
         link.transform.SetParent(chainHolder.transform);
         link.AddComponent<HingeJoint2D>().connectedBody = candy.rb;

@@ -98,7 +98,7 @@ public class Object
             component.gameObject.components.Remove(component);
             return;
         }
-        // Its children go too: they are no longer active in the hierarchy
+        // Its children go with it, being inactive now
         Engine.Print("destroy " + obj.name);
         ((GameObject)obj).destroyed = true;
     }
@@ -124,7 +124,7 @@ public class GameObject : Object
         Engine.objects.Add(this);
     }
 
-    public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+    public bool activeInHierarchy => active && !destroyed && transform.parent?.gameObject.activeInHierarchy != false;
 
     public void SetActive(bool value)
     {
@@ -263,13 +263,11 @@ public class Animator : Component
         state = transitions.GetValueOrDefault(name, state);
     }
 
-    public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new() { state = state };
+    public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new(state);
 }
 
-public struct AnimatorStateInfo
+public record struct AnimatorStateInfo(string state)
 {
-    internal string state;
-
     public bool IsName(string name) => state == name;
 }
 

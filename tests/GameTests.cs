@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// A test for each job, played on the example's scene through its typed commands.
+// A test for each job, played through the example's scene and commands.
 public class GameTests
 {
     public GameTests()
@@ -130,7 +130,8 @@ public class GameTests
     [InlineData("touch Mouth Candy2\nwait 2.1\nsend CompleteDialog OnNext", "hide CompleteDialog|load scene 2")]
     [InlineData("key Escape\nkey Escape\nsend PauseDialog Close\nkey Escape", "(loop)|show PauseDialog|hide PauseDialog|show PauseDialog")]
     [InlineData("send MainController OnButtonClick 1\nsend MainController OnButtonClick 0", "(loop)|load scene 0")]
-    public void StarsDialogsAndButtonsDoWhatThePlayerAsks(string commands, string printed)
+    [InlineData("send AdsManager ShowInterstitial\nsend AdsManager ShowInterstitial\nsend AdsManager ShowInterstitial", "(loop)")]
+    public void StarsDialogsButtonsAndAdsPrintWhatThePlayerSees(string commands, string printed)
     {
         Play(commands);
         Assert.EndsWith(printed, Log);
