@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The candy, hung from the suspensions by its DistanceJoint2D joints.
+/// The candy, hung from suspensions by its DistanceJoint2D joints.
 /// </summary>
 public class Candy : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Hands its trigger on to whoever listens, such as the cat for its mouth.
+/// Hands its trigger on to whoever listens, such as the cat's mouth.
 /// </summary>
 public class CollisionTrigger : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// Base of the dialogs, which are hidden scene objects until shown.
+/// Base of the dialogs, hidden scene objects until shown.
 /// </summary>
 public class Dialog : MonoBehaviour
 {

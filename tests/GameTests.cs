@@ -82,7 +82,7 @@ public class GameTests
     [Fact]
     public void CandyIsEatenAndTheLevelCompletes()
     {
-        Play("touch Cat Candy");
+        Play("key Escape\ntouch Cat Candy");
         var candy = Find<Candy>("Candy");
         candy.rb.velocity = new(0, -3);
         Then("touch Mouth Candy2\nwait 0.12");
@@ -90,7 +90,7 @@ public class GameTests
         Assert.Equal((new Vector3(0, -4, 0), new Vector3(0, -4, 0)), (candy.transform.position, candy.bubble.transform.position));
         Assert.EndsWith("play Miei|destroy Rope1|destroy Rope2|destroy Bubble|destroy Candy|play Eating", Log);
         Then("wait 1.88");
-        Assert.Contains("play Eating|text Title: Level 1|show CompleteDialog", Log);
+        Assert.Contains("play Eating|text Title: Level 1|hide PauseDialog|show CompleteDialog", Log);
         Assert.Equal(1, Find<Animator>("Cat").speed);
     }
 
