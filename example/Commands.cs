@@ -39,10 +39,6 @@ public static class Commands
             {
                 target.SendMessage(words[2], words.Skip(3).Where(w => w != "").Select(w => (object)int.Parse(w)).ToArray());
             }
-            else if (words[0] != "")
-            {
-                Console.WriteLine("unknown command or object: " + line);
-            }
         }
     }
 }

@@ -24,6 +24,7 @@ public class AdsManager : MonoBehaviour
         else
         {
             Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(gameObject);
         interstitialAd = new InterstitialAd(InterstitialAdId);
@@ -33,9 +34,9 @@ public class AdsManager : MonoBehaviour
 
     public void ShowInterstitial()
     {
-        // The ad shows only when one is loaded and two earlier calls were counted. The counter
+        // The ad shows only when one is loaded and two or more calls were counted. The counter
         // then restarts at zero.
-        if (interstitialAd.IsLoaded() && adCtr == 2)
+        if (interstitialAd.IsLoaded() && adCtr >= 2)
         {
             interstitialAd.Show();
             print("Interstitial Loaded and Showed");
@@ -53,6 +54,8 @@ public class AdsManager : MonoBehaviour
 
     private void Interstitial_onAdClosed(object sender, EventArgs e)
     {
+        interstitialAd.Destroy();
+        interstitialAd = new InterstitialAd(InterstitialAdId);
         // The request is rebuilt so the next ad follows the consent stored at that moment.
         requestAds();
         interstitialAd.LoadAd(request);

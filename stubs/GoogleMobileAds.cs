@@ -1,5 +1,5 @@
-// Stand-in for the Google Mobile Ads service: no network. Loading with a request readies an ad;
-// showing prints it with the request's extras, uses it up and closes it at once.
+// Stand-in for the Google Mobile Ads service: no network. A loaded ad is ready on the next frame;
+// showing prints the request's extras and closes it. An ad object shows once.
 using System;
 using UnityEngine;
 
@@ -26,6 +26,8 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         AdRequest loaded;
+        int loadedAt;
+        bool shown;
 
         public event EventHandler<EventArgs> OnAdClosed;
 
@@ -33,15 +35,19 @@ namespace GoogleMobileAds.Api
         {
         }
 
-        public void LoadAd(AdRequest request) => loaded = request;
+        public void LoadAd(AdRequest request) => (loaded, loadedAt) = (request, Engine.frames);
 
-        public bool IsLoaded() => loaded != null;
+        public bool IsLoaded() => loaded != null && !shown && Engine.frames > loadedAt;
 
         public void Show()
         {
             Engine.Print("ad shown" + loaded.extras);
-            loaded = null;
+            shown = true;
             OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Destroy()
+        {
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the members the game calls, and Engine, the loop a host drives.
-// No rendering or physics; what a player would see or hear is printed (and kept in Engine.log).
+// No rendering or physics; what a player would see or hear is printed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,12 +8,11 @@ using System.Reflection;
 
 namespace UnityEngine;
 
-// The engine's loop: the scene's objects, frames, coroutines and the console.
 public static class Engine
 {
     internal static List<GameObject> objects = new();
     static List<(MonoBehaviour owner, IEnumerator body, double wake)> routines = new();
-    static int frames;
+    internal static int frames;
     public static List<string> log = new();
 
     static double time => frames * (double)Time.deltaTime;

@@ -130,7 +130,7 @@ public class GameTests
     [InlineData("touch Mouth Candy2\nwait 2.1\nsend CompleteDialog OnNext", "hide CompleteDialog|load scene 2")]
     [InlineData("key Escape\nkey Escape\nsend PauseDialog Close\nkey Escape", "(loop)|show PauseDialog|hide PauseDialog|show PauseDialog")]
     [InlineData("send MainController OnButtonClick 1\nsend MainController OnButtonClick 0", "(loop)|load scene 0")]
-    [InlineData("send AdsManager ShowInterstitial\nsend AdsManager ShowInterstitial\nsend AdsManager ShowInterstitial", "(loop)")]
+    [InlineData("wait 0.02\nsend AdsManager ShowInterstitial\nsend AdsManager ShowInterstitial\nsend AdsManager ShowInterstitial", "(loop)")]
     public void StarsDialogsButtonsAndAdsPrintWhatThePlayerSees(string commands, string printed)
     {
         Play(commands);
@@ -144,10 +144,14 @@ public class GameTests
         PlayerPrefs.SetInt("NotEU", 1);
         Play("");
         var ads = AdsManager.Instance;
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < 7; i++)
         {
             ads.ShowInterstitial();
             PlayerPrefs.SetInt("NoPersonalized", 0);
+            if (i > 1)
+            {
+                Engine.Step();
+            }
         }
         Assert.EndsWith("(loop)|ad shown npa=1|Personalized Not EU |Interstitial Loaded and Showed|ad shown|Personalized Not EU |Interstitial Loaded and Showed", Log);
         new GameObject("AdsManager2").AddComponent<AdsManager>();
