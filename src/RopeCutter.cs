@@ -24,7 +24,6 @@ public class RopeCutter : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collider)
     {
-
         // A rope's links are the children of its chain holder
         var chainHolder = collider.transform.parent;
         if (chainHolder != null && chainHolder.tag == "ChainHolder")
