@@ -1,7 +1,6 @@
 using GoogleMobileAds.Api;
 using System;
 using UnityEngine;
-using UnityEngine.Analytics;
 
 /// <summary>
 /// Scene-persistent singleton holding one interstitial. Its ShowInterstitial call runs on every

@@ -1,4 +1,4 @@
-// Stand-in for Unity's scene loading, and the Analytics namespace a script imports.
+// Stand-in for Unity's scene loading.
 namespace UnityEngine.SceneManagement
 {
     public record struct Scene(int buildIndex);
@@ -10,8 +10,4 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => new Scene();
     }
-}
-
-namespace UnityEngine.Analytics
-{
 }
