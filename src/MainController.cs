@@ -83,9 +83,9 @@ public class MainController : BaseController
             Destroy(mainCamera);
         }
 
-        var background2 = GameObject.FindWithTag("Background");
+        var taggedBackground = GameObject.FindWithTag("Background");
         // Any object tagged Background causes the assigned background to be destroyed.
-        if (background2 != null)
+        if (taggedBackground != null)
         {
             Destroy(background);
         }
