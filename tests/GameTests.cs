@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// A test for each job, played through the example's scene and commands.
+// The game played through the example's scene and commands.
 public class GameTests
 {
     public GameTests()
